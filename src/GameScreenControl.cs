@@ -74,6 +74,7 @@ public class GameScreenControl : MonoBehaviour {
         Invoke("InitPlayer", 1f);
 		// The timer does not run until InitEnemy sets GameContext.isStartGame.
 		Invoke("InitEnemy", 1f);
+		Invoke("InitBoss", 1f);
         maxLevelUnlock = PlayerPrefs.GetInt("MaxLevelUnlock");
         ta = textTime.GetComponent<TweenAlpha>();
         ts = textTime.GetComponent<TweenScale>();
