@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Static state of the running level: the stored level layouts, the item code groups, and the
 /// flags that the timer, the dialogs and the player read.
