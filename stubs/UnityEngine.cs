@@ -407,8 +407,9 @@ namespace UnityEngine
 
         internal static void Call(object target, string methodName, params object[] args)
         {
+            if (!(target is MonoBehaviour)) return;
             MethodInfo m = target.GetType().GetMethod(methodName, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
-            if (m == null || !(target is MonoBehaviour)) return;
+            if (m == null) return;
             try
             {
                 m.Invoke(target, m.GetParameters().Length == 0 ? null : args);

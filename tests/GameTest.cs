@@ -325,7 +325,8 @@ public class GameTest
         GameScreenControl game = Load(3);
         Play(0.1f);
         int cells = GameContext.maxI * GameContext.maxJ;
-        int ground = Enumerable.Range(0, cells).Count(c => GameContext.arrItemBG.Contains(GameContext.mapLevel[3, c / GameContext.maxJ, c % GameContext.maxJ]));
+        int[] codes = GameContext.mapLevel.Cast<int>().Skip(3 * cells).Take(cells).ToArray();
+        int ground = codes.Count(GameContext.arrItemBG.Contains);
         Assert.Equal(ground, game.listItemBG.Count);
         game.GetListAllItem();
         Assert.Equal(cells, game.listAllItem.Count);
@@ -335,7 +336,7 @@ public class GameTest
         Assert.Same(GameObject.Find("map 5 6"), game.GetObjectBG(5, 6));
         game.GetListItemCandestroy();
         int items = GameObject.FindGameObjectsWithTag("itemmap").Length;
-        Assert.Equal(Enumerable.Range(0, cells).Count(c => GameContext.arrItemCanDestroy.Contains(GameContext.mapLevel[3, c / GameContext.maxJ, c % GameContext.maxJ])), items);
+        Assert.Equal(codes.Count(GameContext.arrItemCanDestroy.Contains), items);
         Assert.Equal(items, game.listItemCanDestroy.Count);
         Assert.Equal(items + 1, game.numberItem());
         Assert.Equal(2, GameUtil.Instance().getI(game.GetObject2(2, 4)));
