@@ -423,8 +423,8 @@ public class GameScreenControl : MonoBehaviour {
     public GameObject GetObject(int i, int j)
     {
         string posName = "map " + i + " " + j;
-        // If nothing matches, this returns the previous call's result held in obj2 rather than
-        // null; with duplicate names, the last match wins.
+        // If nothing matches, this returns null; with duplicate names, the last match wins.
+        obj2 = null;
         foreach(GameObject obj in listAllItem)
         {
             if(obj.name.Equals(posName))
@@ -437,6 +437,7 @@ public class GameScreenControl : MonoBehaviour {
     public GameObject GetObjectCanDestroy(int i, int j)
     {
         string posName = "item " + i + " " + j;
+        objCandestroy = null;
         foreach(GameObject obj in listAllItem)
         {
             if(obj.name.Equals(posName))
@@ -452,6 +453,7 @@ public class GameScreenControl : MonoBehaviour {
     /// </summary>
     public GameObject GetObject2(int i, int j)
     {
+        itemMap = null;
         foreach (GameObject obj in listAllItem)
         {
             int _i = GameUtil.Instance().getI(obj);

@@ -19,6 +19,7 @@ public class ItemMap : MonoBehaviour
     private SpriteRenderer sr;
     private int i;
     private int j;
+    private bool isBroken;
     public GameObject lblCoiniBonus;
 
     private void Start()
@@ -41,8 +42,9 @@ public class ItemMap : MonoBehaviour
         // blast.
         if(gameObject.tag == "itemmap" && boom.tag == "nhanhbom")
         {
-            if (index == 2)
+            if (index == 2 && !isBroken)
             {
+                isBroken = true;
                 numberItem--;
                 // Clears the stored cell so the level data matches the board after removal.
                 GameContext.SetValueMatrix(GameContext.curLevelMap, i, j, 0);

@@ -9,8 +9,7 @@ public class Scale : MonoBehaviour
     private void Start()
     {
         float ratio = ((float)(680 * Screen.width)) / ((float)(960 * Screen.height));
-        // Multiplying by y here and again in the next line applies the ratio once to both axes.
-        float scale = transform.localScale.y * ratio;
+        float scale = ratio;
         float posX = transform.localPosition.x * ratio;
         transform.localScale = new Vector3(scale * transform.localScale.x, scale * transform.localScale.y, 0.1f);
         transform.localPosition = new Vector3(posX, transform.localPosition.y, 0);

@@ -9,7 +9,7 @@ public class ScaleItem : MonoBehaviour
     {
         // A 4:3 screen gives 1.0, so the size stays unchanged.
         float ratio = ((float)(3 * Screen.width)) / ((float)(4 * Screen.height));
-        float scale = transform.localScale.y * ratio;
+        float scale = ratio;
         transform.localScale = new Vector3(scale * transform.localScale.x, scale * transform.localScale.y, 0.1f);
     }
 

@@ -273,9 +273,15 @@ public class GameTest
         try
         {
             Load(0);
+            GameObject big = new GameObject("big"), bigItem = new GameObject("big item");
+            big.transform.localScale = bigItem.transform.localScale = new Vector3(2f, 2f, 1f);
+            big.AddComponent<Scale>();
+            bigItem.AddComponent<ScaleItem>();
             Play(0.1f);
             Assert.Equal(680 * 1920 / (960 * 1080f), GameObject.Find("Background").transform.localScale.x, 4);
             Assert.Equal(3 * 1920 / (4 * 1080f), GameObject.Find("item 3 1").transform.localScale.y, 4);
+            Assert.Equal(2 * 680 * 1920 / (960 * 1080f), big.transform.localScale.x, 4);
+            Assert.Equal(2 * 3 * 1920 / (4 * 1080f), bigItem.transform.localScale.y, 4);
         }
         finally
         {
@@ -334,6 +340,9 @@ public class GameTest
         Assert.Equal("item 3 1", game.GetObjectCanDestroy(3, 1).name);
         Assert.Equal("undestroy 2 2", game.GetObject2(2, 2).name);
         Assert.Same(GameObject.Find("map 5 6"), game.GetObjectBG(5, 6));
+        Assert.Null(game.GetObject(GameContext.maxI, 0));
+        Assert.Null(game.GetObjectCanDestroy(2, 2));
+        Assert.Null(game.GetObject2(GameContext.maxI, 0));
         game.GetListItemCandestroy();
         int items = GameObject.FindGameObjectsWithTag("itemmap").Length;
         Assert.Equal(codes.Count(GameContext.arrItemCanDestroy.Contains), items);
