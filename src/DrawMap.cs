@@ -74,7 +74,7 @@ public class DrawMap : MonoBehaviour
         // parented to it.
         background = GameObject.Find("Background");
         // Example: a 1920x1080 screen gives (3*1920)/(4*1080) = 5760/4320 = 1.333.
-        ratio = ((float)(3 * Screen.width)) / ((float)(4 * Screen.height));
+        ratio = (float)(3 * Screen.width) / (4 * Screen.height);
         // Runs only once per Start, so the inspector value of posIMap is the unscaled offset.
         posIMap *= ratio;
         // Must come after the ratio and offset are set, since InitMap places tiles using posIMap.
@@ -429,8 +429,7 @@ public class DrawMap : MonoBehaviour
     {
         string[] s = obj.name.Split(' ');
         int i = int.Parse(s[1]);
-        int indexLayer = i;
-        obj.GetComponent<Renderer>().sortingOrder = indexLayer;
+        obj.GetComponent<Renderer>().sortingOrder = i;
     }
 
 }

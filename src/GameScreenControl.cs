@@ -54,10 +54,6 @@ public class GameScreenControl : MonoBehaviour {
     List<GameObject> posEnemy2;
     List<GameObject> posEnemy3;
     List<GameObject> posEnemy4;
-    GameObject _posEnemy;
-    GameObject _posEnemy2;
-    GameObject _posEnemy3;
-    GameObject _posEnemy4;
     float currTime;
     GameObject obj2;
     GameObject objBG;
@@ -134,8 +130,7 @@ public class GameScreenControl : MonoBehaviour {
 	{
 		GameObject[] arrItem = GameObject.FindGameObjectsWithTag("itemmap");
 		// The count is one more than the number of tagged objects.
-		int numberItem = arrItem.Length+1;
-		return numberItem;
+		return arrItem.Length+1;
 	}
 	void InitPlayer()
 	{
@@ -167,24 +162,20 @@ public class GameScreenControl : MonoBehaviour {
             {
                 if (GameContext.mapLevel[curLevel, i, j] == 101)
                 {
-                    _posEnemy = GetObjectBG(i, j);
-                    posEnemy.Add(_posEnemy);
+                    posEnemy.Add(GetObjectBG(i, j));
                 }
                 else if (GameContext.mapLevel[curLevel, i, j] == 102)
                 {
-                    _posEnemy2 = GetObjectBG(i ,j);
-                    posEnemy2.Add(_posEnemy2);
+                    posEnemy2.Add(GetObjectBG(i, j));
 
                 }
                 else if (GameContext.mapLevel[curLevel, i, j] == 103)
                 {
-                    _posEnemy3 = GetObjectBG(i, j);
-                    posEnemy3.Add(_posEnemy3);
+                    posEnemy3.Add(GetObjectBG(i, j));
                 }
                 else if (GameContext.mapLevel[curLevel, i, j] == 104)
                 {
-                    _posEnemy4 = GetObjectBG(i, j);
-                    posEnemy4.Add(_posEnemy4);
+                    posEnemy4.Add(GetObjectBG(i, j));
                 }
             }
         }
@@ -406,7 +397,6 @@ public class GameScreenControl : MonoBehaviour {
    
     public void GetListItemCandestroy()
     {
-        listItemCanDestroy = new List<GameObject>();
         // This replaces the list with every object currently tagged "itemmap".
         listItemCanDestroy = GameObject.FindGameObjectsWithTag("itemmap").ToList();
     }
@@ -459,12 +449,9 @@ public class GameScreenControl : MonoBehaviour {
             int _i = GameUtil.Instance().getI(obj);
             int _j = GameUtil.Instance().getJ(obj);
             if (_i == i && _j == j) {
-                {
-                    itemMap = obj;
-                    break;
-                }
+                itemMap = obj;
+                break;
             }
-                
         }
         return itemMap;
     }

@@ -19,14 +19,12 @@ public class GameUtil{
 	public int getI(GameObject obj)
 	{
 		string[] parts = obj.name.Split(' ');
-		int result = int.Parse(parts[1]);
-		return result;
+		return int.Parse(parts[1]);
 	}
 	public int getJ(GameObject obj)
 	{
 		string[] parts = obj.name.Split(' ');
-		int result = int.Parse(parts[2]);
-		return result;
+		return int.Parse(parts[2]);
 	}
 	/// <summary>
 	/// Sets the pause flags first so the timer stops while the dialog scales in.

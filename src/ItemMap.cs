@@ -58,7 +58,7 @@ public class ItemMap : MonoBehaviour
                 {
                     SpawItemBonus();
                 }
-                GameObject coinNumber = (GameObject)(Instantiate(lblCoiniBonus, transform.position, Quaternion.identity) as GameObject);
+                GameObject coinNumber = Instantiate(lblCoiniBonus, transform.position, Quaternion.identity) as GameObject;
                 coinNumber.GetComponent<TextMesh>().text = "+" + 10;
                 ShopManager.Instance.AddCoin(10);
             }

@@ -8,10 +8,9 @@ public class Scale : MonoBehaviour
 {
     private void Start()
     {
-        float ratio = ((float)(680 * Screen.width)) / ((float)(960 * Screen.height));
-        float scale = ratio;
+        float ratio = (float)(680 * Screen.width) / (960 * Screen.height);
         float posX = transform.localPosition.x * ratio;
-        transform.localScale = new Vector3(scale * transform.localScale.x, scale * transform.localScale.y, 0.1f);
+        transform.localScale = new Vector3(ratio * transform.localScale.x, ratio * transform.localScale.y, 0.1f);
         transform.localPosition = new Vector3(posX, transform.localPosition.y, 0);
     }
 

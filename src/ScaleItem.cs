@@ -8,9 +8,8 @@ public class ScaleItem : MonoBehaviour
     private void Start()
     {
         // A 4:3 screen gives 1.0, so the size stays unchanged.
-        float ratio = ((float)(3 * Screen.width)) / ((float)(4 * Screen.height));
-        float scale = ratio;
-        transform.localScale = new Vector3(scale * transform.localScale.x, scale * transform.localScale.y, 0.1f);
+        float ratio = (float)(3 * Screen.width) / (4 * Screen.height);
+        transform.localScale = new Vector3(ratio * transform.localScale.x, ratio * transform.localScale.y, 0.1f);
     }
 
     private void Update()
