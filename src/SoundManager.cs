@@ -9,7 +9,7 @@ public class SoundManager : MonoBehaviour {
 	public static void SoundConfig(){
         // A stored value of 1 (SOUND_OFF) mutes the sound; any other value, including an unset
         // key, leaves it on.
-        soundEnabled = PlayerPrefs.GetInt("StateSound") == 1 ? false : true;
+        soundEnabled = PlayerPrefs.GetInt("StateSound") != SOUND_OFF;
         // Only UIPlaySound components in the scene at call time are affected, so call this again
         // after loading new UI.
         UIPlaySound[] sound = GameObject.FindObjectsOfType<UIPlaySound>();
@@ -27,7 +27,7 @@ public class SoundManager : MonoBehaviour {
 	public static void PlaySound(AudioClip clip){
 		// The preference is read again on every play, so a toggle takes effect without calling
 		// SoundConfig.
-		soundEnabled = PlayerPrefs.GetInt ("StateSound") == 1 ? false : true;
+		soundEnabled = PlayerPrefs.GetInt ("StateSound") != SOUND_OFF;
 		if(!soundEnabled)
 		{
 			return;
