@@ -50,10 +50,10 @@ public class GameScreenControl : MonoBehaviour {
     TweenScale ts;
     bool needUpdate;
     FollowPlayer fp;
-    List<GameObject> posEnemy;
-    List<GameObject> posEnemy2;
     List<GameObject> posEnemy3;
     List<GameObject> posEnemy4;
+    List<GameObject> posEnemy5;
+    List<GameObject> posEnemy2;
     float currTime;
     GameObject obj2;
     GameObject objBG;
@@ -91,9 +91,9 @@ public class GameScreenControl : MonoBehaviour {
 			// The cast applies before the division, so 125.7 seconds shows as 02:05.
 			int m = (int)totalTime/60;
 			int s = (int)totalTime%60;
-			string minus = (m < 10) ? "0"+m : ""+m;
+			string minute = (m < 10) ? "0"+m : ""+m;
 			string second = (s < 10) ? "0"+s : ""+s;
-			textTime.text = ""+minus+":"+second;
+			textTime.text = minute+":"+second;
 
             // Below ten whole seconds the label turns red and its alpha and scale tweens run.
             if ((int)totalTime < 10)
@@ -152,64 +152,64 @@ public class GameScreenControl : MonoBehaviour {
 	/// </summary>
 	void InitEnemy()
 	{
-        posEnemy = new List<GameObject>();
-        posEnemy2 = new List<GameObject>();
         posEnemy3 = new List<GameObject>();
         posEnemy4 = new List<GameObject>();
+        posEnemy5 = new List<GameObject>();
+        posEnemy2 = new List<GameObject>();
         for (int i = 0; i < GameContext.maxI; i++)
         {
             for (int j = 0; j < GameContext.maxJ; j++)
             {
                 if (GameContext.mapLevel[curLevel, i, j] == 101)
                 {
-                    posEnemy.Add(GetObjectBG(i, j));
+                    posEnemy3.Add(GetObjectBG(i, j));
                 }
                 else if (GameContext.mapLevel[curLevel, i, j] == 102)
                 {
-                    posEnemy2.Add(GetObjectBG(i, j));
+                    posEnemy4.Add(GetObjectBG(i, j));
 
                 }
                 else if (GameContext.mapLevel[curLevel, i, j] == 103)
                 {
-                    posEnemy3.Add(GetObjectBG(i, j));
+                    posEnemy5.Add(GetObjectBG(i, j));
                 }
                 else if (GameContext.mapLevel[curLevel, i, j] == 104)
                 {
-                    posEnemy4.Add(GetObjectBG(i, j));
+                    posEnemy2.Add(GetObjectBG(i, j));
                 }
             }
         }
-        if(posEnemy.Count>0)
-        {
-            for (int i = 0; i < posEnemy.Count; i++)
-            {
-                // Z is forced to 0 so enemies sit on the same plane whatever the tile depth.
-                Instantiate(Enemy3, new Vector3(posEnemy[i].transform.position.x, posEnemy[i].transform.position.y, 0), Quaternion.identity);
-            }
-        }
-        if (posEnemy2.Count > 0)
-        {
-            for (int i = 0; i < posEnemy2.Count; i++)
-            {
-                Instantiate(Enemy4, new Vector3(posEnemy2[i].transform.position.x, posEnemy2[i].transform.position.y, 0), Quaternion.identity);
-            }
-        }
-        if (posEnemy3.Count > 0)
+        if(posEnemy3.Count>0)
         {
             for (int i = 0; i < posEnemy3.Count; i++)
             {
-                Instantiate(Enemy5, new Vector3(posEnemy3[i].transform.position.x, posEnemy3[i].transform.position.y, 0), Quaternion.identity);
+                // Z is forced to 0 so enemies sit on the same plane whatever the tile depth.
+                Instantiate(Enemy3, new Vector3(posEnemy3[i].transform.position.x, posEnemy3[i].transform.position.y, 0), Quaternion.identity);
             }
         }
         if (posEnemy4.Count > 0)
         {
             for (int i = 0; i < posEnemy4.Count; i++)
             {
-                Instantiate(Enemy2, new Vector3(posEnemy4[i].transform.position.x, posEnemy4[i].transform.position.y, 0), Quaternion.identity);
+                Instantiate(Enemy4, new Vector3(posEnemy4[i].transform.position.x, posEnemy4[i].transform.position.y, 0), Quaternion.identity);
+            }
+        }
+        if (posEnemy5.Count > 0)
+        {
+            for (int i = 0; i < posEnemy5.Count; i++)
+            {
+                Instantiate(Enemy5, new Vector3(posEnemy5[i].transform.position.x, posEnemy5[i].transform.position.y, 0), Quaternion.identity);
+            }
+        }
+        if (posEnemy2.Count > 0)
+        {
+            for (int i = 0; i < posEnemy2.Count; i++)
+            {
+                Instantiate(Enemy2, new Vector3(posEnemy2[i].transform.position.x, posEnemy2[i].transform.position.y, 0), Quaternion.identity);
             }
         }
         // The starting total is also kept locally as the denominator for the "left/total" label.
-        GameContext.numberEnemy = posEnemy.Count + posEnemy2.Count + posEnemy3.Count + posEnemy4.Count;
+        GameContext.numberEnemy = posEnemy3.Count + posEnemy4.Count + posEnemy5.Count + posEnemy2.Count;
         numberEnemy = GameContext.numberEnemy;
         numberEnemyText.text = string.Concat(GameContext.numberEnemy, "/", numberEnemy);
         // The time limit is 35 seconds per enemy, capped at 360; for example, 12 enemies give 420,
@@ -266,10 +266,10 @@ public class GameScreenControl : MonoBehaviour {
     {
         totalTime += number;
     }
-	void minusNumber(UILabel textMesh)
+	void minusNumber(UILabel label)
 	{
 		GameContext.NUMBER_LIVES_PLAYER--;
-		textMesh.text = "" +GameContext.NUMBER_LIVES_PLAYER;
+		label.text = "" +GameContext.NUMBER_LIVES_PLAYER;
     }
 	public void minusEnemy()
 	{
